@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Fighting_ReMessager : MonoBehaviour {
+
+	public Fighting scr_Fighting;
+
+	public void Take_Agressor(Transform tr){
+	
+	}
+
+	public void Take_dammage_anim(int i){
+	
+	}
+}
