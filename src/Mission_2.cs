@@ -135,17 +135,17 @@ public class Mission_2 : MonoBehaviour
 			scr_UI_element.button_control_player.transform.parent.gameObject.SetActive(false);
 			// Started by name so End_Briefing can stop it and end the briefing early.
 			StartCoroutine("End_Briefing_", 5.6f);
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: true);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: true);
 		}
 		if (step_Mission == -1)
 		{
 			poiners[0].SetActive(true);
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: false);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: false);
 		}
 		if (step_Mission == 0)
 		{
 			sniper_target.gameObject.SetActive(true);
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: false);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: false);
 		}
 		if (step_Mission == 1)
 		{
@@ -159,7 +159,7 @@ public class Mission_2 : MonoBehaviour
 			scr_Fighting.StartCoroutine("zeroing", 0);
 			scr_GTA_CameraOrbit.x = -180f;
 			scr_GTA_CameraOrbit.y = 0f;
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: true);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: true);
 		}
 		if (step_Mission == 2)
 		{
@@ -182,7 +182,7 @@ public class Mission_2 : MonoBehaviour
 			camera_manager.cameras[2].isCanLerp = true;
 			StartCoroutine(witness_enable());
 			StartCoroutine(Witness_gone());
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: false);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: false);
 		}
 		if (step_Mission == 5)
 		{
@@ -197,7 +197,7 @@ public class Mission_2 : MonoBehaviour
 		{
 			car_witness.SetActive(false);
 			poiners[2].SetActive(true);
-			messager.SendMessage_text(Mute: false, this, won_Money, isViber: false);
+			messager.SendMessage_text(isFinish: false, this, won_Money, isTalk: false);
 		}
 	}
 

@@ -25,6 +25,8 @@ public class Mission_Message {
 	[HideInInspector]
 	public Mission_Controller scr_Mission_Controller;
 
+	private Coroutine fade_text, fade_talking;
+
 	public void SendMessage_text(bool isFinish, MonoBehaviour t_MonoBehaviour, int t_money, bool isTalk)
 	{
 		if (!text_talking)
@@ -52,14 +54,13 @@ public class Mission_Message {
 				}
 
 				if (isTalk) {
-					// Stopping by name only cancels coroutines started by name. These are started
-					// from an IEnumerator, so earlier runs may not be stopped.
-					t_MonoBehaviour.StopCoroutine ("CrossFadeAlpha_talking_text");
-					t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_talking_text ());
+					// Stops the previous fade so it cannot hide this text.
+					if (fade_talking != null) t_MonoBehaviour.StopCoroutine (fade_talking);
+					fade_talking = t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_talking_text ());
 				}
 				else {
-					t_MonoBehaviour.StopCoroutine ("CrossFadeAlpha_text");
-					t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_text ());
+					if (fade_text != null) t_MonoBehaviour.StopCoroutine (fade_text);
+					fade_text = t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_text ());
 				}
 			} 
 			else {
@@ -72,12 +73,12 @@ public class Mission_Message {
 				}
 
                 if (isTalk) {
-					t_MonoBehaviour.StopCoroutine ("CrossFadeAlpha_talking_text");
-					t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_talking_text ());
+					if (fade_talking != null) t_MonoBehaviour.StopCoroutine (fade_talking);
+					fade_talking = t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_talking_text ());
 				}
 				else {
-					t_MonoBehaviour.StopCoroutine ("CrossFadeAlpha_text");
-					t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_text ());
+					if (fade_text != null) t_MonoBehaviour.StopCoroutine (fade_text);
+					fade_text = t_MonoBehaviour.StartCoroutine (CrossFadeAlpha_text ());
 				}
 			}
 		} 

@@ -317,6 +317,7 @@ public class Radar : MonoBehaviour
 
 		//создаем стрелки врагов
 		createEnemieArows();
+		createMainArrow();
 	}
 
 	/// <summary>

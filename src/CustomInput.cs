@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The input settings component referenced by Settings.
+/// </summary>
+public class CustomInput : MonoBehaviour {
+}
