@@ -32,6 +32,7 @@ namespace UnityEngine
 
 		static void Frame()
 		{
+			LoadPending();
 			now += FrameTime;
 			Time.deltaTime = FrameTime;
 			drawn.Clear();
@@ -56,7 +57,16 @@ namespace UnityEngine
 			foreach (var d in destroyQueue.ToArray())
 				if (d.time <= now + 1e-6) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			Input.keysDown.Clear();
-			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadNow(level); }
+			LoadPending();
+		}
+
+		/// <summary>A level asked for during a frame loads at its end; one asked for between frames, before the next.</summary>
+		static void LoadPending()
+		{
+			if (pendingLevel == null) return;
+			string level = pendingLevel;
+			pendingLevel = null;
+			LoadNow(level);
 		}
 
 		static bool Alive(MonoBehaviour b, bool mustBeEnabled = true) => !b.destroyed && (b.enabled || !mustBeEnabled) && !b.gameObject.isAsset && b.gameObject.activeInHierarchy;
