@@ -269,7 +269,7 @@ public static class Scenes
 			new Characteristic.GYM_characteristic { name = "Power", removed_time = 45f, remove_value = 0.05f, pprefs_key = "gym_power" } };
 
 		// The radar follows the player; its arrows come from a blank sprite prefab.
-		Radar radar = Make("Radar", null, 0f, 50f, 0f).AddComponent<Radar>();
+		Radar radar = Make("Radar", null, 0f, 20f, 0f).AddComponent<Radar>();
 		Make("helpTransform", radar.transform);
 		Make("RadarCamera", radar.transform).AddComponent<Camera>();
 		Make("radarBG", radar.transform);
