@@ -107,7 +107,7 @@ public static class Scenes
 		m.Text_free_rate = Label("Text_free_rate", main);
 		Label("Text_rate", main).gameObject.AddComponent<LocalizedText>().localizedKey = "menu_rate";
 
-		Transform options = (m.Panel_Options = Panel("Panel_Options", canvas)).transform;
+		Transform options = (m.Panel_Options = Panel("Panel_Options", canvas, false)).transform;
 		m.Text_Options = Label("Text_Options", main);
 		m.Text_options_sound = Label("Text_options_sound", options);
 		m.Text_options_language = Label("Text_options_language", options);
@@ -120,7 +120,7 @@ public static class Scenes
 		m.Toggle_Sound = Make("Toggle_Sound", options).AddComponent<Toggle>();
 		m.Toggle_Sound.onValueChanged.AddListener(on => m.Switch_Options(1));
 
-		Transform reset = (m.Panel_Reset = Panel("Panel_Reset", canvas)).transform;
+		Transform reset = (m.Panel_Reset = Panel("Panel_Reset", canvas, false)).transform;
 		m.Text_menu_options_info = Label("Text_menu_options_info", reset);
 		m.Text_yes = Label("Text_yes", reset);
 		m.Text_no = Label("Text_no", reset);
@@ -137,7 +137,7 @@ public static class Scenes
 		(m.Text_ammo_Glock, m.Text_ammo_UZI, m.Text_ammo_Pump, m.Text_ammo_Dao, m.Text_ammo_AK_47, m.Text_ammo_M4, m.Text_ammo_RPG) = (ammo[0], ammo[1], ammo[2], ammo[3], ammo[4], ammo[5], ammo[6]);
 		(m.im_Glock, m.im_UZI, m.im_Pump, m.im_Dao, m.im_AK_47, m.im_M4, m.im_RPG) = (icons[0], icons[1], icons[2], icons[3], icons[4], icons[5], icons[6]);
 
-		m.Panel_Bank = Panel("Panel_Bank", canvas);
+		m.Panel_Bank = Panel("Panel_Bank", canvas, false);
 		m.Panel_Buttons = Panel("Panel_Buttons", canvas);
 		m.Icon_Bank = Panel("Icon_Bank", canvas);
 		m.Icon_MoreGames = Panel("Icon_MoreGames", canvas);

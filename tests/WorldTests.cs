@@ -257,7 +257,7 @@ public class WorldTests : GameTest
 		Assert.True(looking.a.GetBool("aiming"));
 		Host.RunSeconds(2f);
 		Vector3 toPlayer = (looking.target.position - looking.bs[0].bone_original.position).normalized;
-		Assert.True(Vector3.Dot(head.forward, toPlayer) > 0.999f);
+		Assert.True(Vector3.Distance(head.forward, toPlayer) < 0.05f);
 
 		Transform me = new GameObject("me").transform, target = new GameObject("target").transform;
 		me.rotation = Quaternion.Euler(10f, 0f, 5f);

@@ -124,7 +124,6 @@ namespace UnityEngine
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) => values["IKPositionWeight" + goal] = value;
 		public float GetIKPositionWeight(AvatarIKGoal goal) => Get<float>("IKPositionWeight" + goal);
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) => values["IKRotationWeight" + goal] = value;
-		public float GetIKRotationWeight(AvatarIKGoal goal) => Get<float>("IKRotationWeight" + goal);
 	}
 
 	public class Material : Object
@@ -169,7 +168,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-		public int positionCount => positions.Count;
 		public void SetPosition(int index, Vector3 position)
 		{
 			while (positions.Count <= index) positions.Add(Vector3.zero);

@@ -38,12 +38,11 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1f;
 
-		/// <summary>A force over one fixed step; a kinematic body ignores it.</summary>
+		/// <summary>A force over one fixed step on a body of mass 1; a kinematic body ignores it.</summary>
 		public void AddForce(Vector3 force)
 		{
-			if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
+			if (!isKinematic) velocity += force * Time.fixedDeltaTime;
 		}
 	}
 
