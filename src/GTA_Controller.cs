@@ -25,9 +25,6 @@ public class GTA_Controller : MonoBehaviour {
 	void Start () 
 	{
 		rb = GetComponent<Rigidbody> ();
-
-		if (!a)
-			a = character.GetComponent<Animator> ();
 	}
 
 	void Update () 
