@@ -97,7 +97,6 @@ public class Bandit : MonoBehaviour {
 			if (dir.magnitude < 0.5f) 
 			{
 				Stand ();
-				isWait = true;
 				StartCoroutine ("Patrol_wait");
 			} 
 			else

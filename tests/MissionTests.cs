@@ -86,13 +86,20 @@ public class MissionTests : GameTest
 		Assert.False(ui.Wasted_Panel.GetComponent<Wasted>().isMissionFail);
 	}
 
-	[Fact]
-	public void Mission_1_fails_when_the_dealer_sees_the_player_and_the_bandits_run_away()
+	/// <summary>Mission 1 past its briefing and step 1's fly-over, with the bandits out.</summary>
+	static Mission_1 Mission1AfterFirstFlyOver()
 	{
 		Mission_1 m = StartMission1();
 		Host.RunSeconds(10.5f);
 		Send("Mission_1.Take_message_from_pointer", "1");
 		RunUntil(() => !m.cameras.cameras[0].isCanLerp, 30f);
+		return m;
+	}
+
+	[Fact]
+	public void Mission_1_fails_when_the_dealer_sees_the_player_and_the_bandits_run_away()
+	{
+		Mission_1 m = Mission1AfterFirstFlyOver();
 		Find<GTA_Controller>().transform.position = new Vector3(0f, 0f, 30f);
 		Host.RunFrames(1);
 		Assert.Equal(Bandit.Action_States.Run_Away, m.scr_bandit_dealer.action);
@@ -103,10 +110,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Mission_1_fails_when_the_player_runs_loud_near_the_bandit()
 	{
-		Mission_1 m = StartMission1();
-		Host.RunSeconds(10.5f);
-		Send("Mission_1.Take_message_from_pointer", "1");
-		RunUntil(() => !m.cameras.cameras[0].isCanLerp, 30f);
+		Mission_1 m = Mission1AfterFirstFlyOver();
 		GTA_Controller player = Find<GTA_Controller>();
 		player.transform.position = m.scr_bandit.transform.position + new Vector3(-4f, 0f, -4f);
 		player.speed = 0f;
