@@ -307,7 +307,7 @@ public class Fighting : MonoBehaviour
 					}
 
 					//зануляем, если враг был Bandit
-					if (target.GetComponent<Bandit> () && target.GetComponent<Bandit> ().HP_enemy <= 0) 
+					else if (target.GetComponent<Bandit> () && target.GetComponent<Bandit> ().HP_enemy <= 0) 
 					{
 						gameObject.SendMessage ("Take_target_null");
 					}

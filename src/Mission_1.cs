@@ -247,6 +247,8 @@ public class Mission_1 : MonoBehaviour {
 			step_Mission = -50;
 			StartCoroutine (Fail_Misssion ());
 		}
+		else
+			messager.SendMessage_text (true, this, won_Money, false);
 
 		// The mission object destroys itself 18 s later, which also ends its coroutines.
 		StartCoroutine ("Destroy_mission");

@@ -220,6 +220,7 @@ public class Mission_2 : MonoBehaviour
 		}
 		if (isWin)
 		{
+			messager.SendMessage_text(isFinish: true, this, won_Money, isTalk: false);
 			// A win destroys the mission at once; no coroutines on it keep running.
 			UnityEngine.Object.Destroy(base.gameObject);
 		}

@@ -1,11 +1,10 @@
-// Stand-in for the car-physics package's wheel (TSSimpleCar_Wheel): raycast suspension compression and the anti-roll bar force.
+// Stand-in for the car-physics package's wheel (TSSimpleCar_Wheel): raycast suspension compression; keeps the anti-roll bar force it is given.
 using UnityEngine;
 
 public class TSSimpleCar_Wheel : MonoBehaviour
 {
 	public float suspensionDistance = 0.3f;
 	public float radius = 0.4f;
-	public Rigidbody body;
 	public float compression;
 	public float AntiRollBarForce;
 
@@ -16,7 +15,5 @@ public class TSSimpleCar_Wheel : MonoBehaviour
 			compression = Mathf.Clamp01(1 - (hit.distance - radius) / suspensionDistance);
 		else
 			compression = 0;
-		if (body != null)
-			body.AddForce(transform.up * AntiRollBarForce);
 	}
 }

@@ -66,7 +66,9 @@ public class MissionTests : GameTest
 		Assert.Equal(500, PlayerPrefs.GetInt("pl_m"));
 		Assert.Equal(500, ui.pl_m);
 		Assert.Equal(1, PlayerPrefs.GetInt("Miss_State"));
+		Assert.Equal("Mission complete", ui.scr_Mission_Controller.text_mission.text);
 		Host.RunSeconds(18f);
+		Assert.False(ui.scr_Mission_Controller.text_mission.gameObject.activeSelf);
 		Assert.Null(Find<Mission_1>());
 		Assert.False(ui.Wasted_Panel.activeSelf);
 		Assert.Empty(Host.errors);
@@ -181,6 +183,7 @@ public class MissionTests : GameTest
 		Send("Mission_2.Take_message", "point_finish");
 		Assert.Equal(1000, PlayerPrefs.GetInt("pl_m"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Miss_State"));
+		Assert.Equal("Mission complete", ui.scr_Mission_Controller.text_mission.text);
 		Assert.Null(Find<Mission_2>());
 		Assert.Empty(Host.errors);
 	}

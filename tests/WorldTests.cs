@@ -67,6 +67,20 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void A_dead_pedestrian_punched_again_is_dropped_as_target_and_the_combo_goes_on()
+	{
+		Load("testlevel");
+		Fighting player = PlayerFighting();
+		Send("PedestrianController.ApplyDamage", "100");
+		Send("Fighting.Rec_button");
+		Send("Fighting.Rec_button");
+		Send("Fighting.Event_kick", "1");
+		Assert.Empty(Host.errors);
+		Assert.Equal(2, player.cur_state);
+		Assert.Null(player.target);
+	}
+
+	[Fact]
 	public void A_punched_bandit_turns_on_the_player_and_its_attack_reaches_the_players_Fighting_through_the_re_messager()
 	{
 		Load("testlevel");
