@@ -89,11 +89,13 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void The_saved_language_loads_and_change_lang_moves_every_menu_text_to_the_next()
+	public void The_saved_language_loads_and_change_lang_moves_every_menu_text_through_all_languages()
 	{
+		string[] names = { "English", "Русский", "日本語", "한국어", "Português", "简体中文", "Français", "Deutsch", "Español", "Bahasa Indonesia", "Italiano", "Türkçe" };
 		PlayerPrefs.SetInt("First_run", 1);
 		Load("menu");
 		UI_Menu menu = Find<UI_Menu>();
+		Assert.Equal(names.Length, Find<Localization>().langs.Length);
 		Assert.Equal("New game", menu.Text_Start.text);
 
 		Send("Localization.change_lang");
@@ -102,21 +104,21 @@ public class MenuTests : GameTest
 		Assert.Equal("Русский", menu.Text_lang_name.text);
 		Assert.Equal("Назад", menu.Text_back.text);
 
+		for (int i = 2; i <= names.Length; i++)
+		{
+			string before = menu.Text_Start.text;
+			Send("Localization.change_lang");
+			Assert.Equal(i % names.Length, PlayerPrefs.GetInt("language"));
+			Assert.Equal(names[i % names.Length], menu.Text_lang_name.text);
+			Assert.NotEqual(before, menu.Text_Start.text);
+		}
+		Assert.Equal("New game", menu.Text_Start.text);
+		Assert.DoesNotContain(Host.log, l => l.Contains("not available"));
+
+		PlayerPrefs.SetInt("language", 7);
 		PlayerPrefs.SetInt("Miss_State", 1);
 		Load("menu");
-		Assert.Equal("Продолжить", Find<UI_Menu>().Text_Start.text);
-	}
-
-	[Fact]
-	public void A_language_without_data_leaves_the_texts_as_they_are()
-	{
-		PlayerPrefs.SetInt("First_run", 1);
-		PlayerPrefs.SetInt("language", 1);
-		Load("menu");
-		Send("Localization.change_lang");
-		Assert.Equal(2, PlayerPrefs.GetInt("language"));
-		Assert.Equal("Новая игра", Find<UI_Menu>().Text_Start.text);
-		Assert.Contains(Host.log, l => l.Contains("ja"));
+		Assert.Equal("Fortsetzen", Find<UI_Menu>().Text_Start.text);
 	}
 
 	[Fact]
