@@ -233,6 +233,9 @@ public class Mission_1 : MonoBehaviour {
 
 	public void Finish_mission(bool isWin)
 	{
+		// A second call in the same frame, or a pointer after the end, changes nothing.
+		if (isFinish)
+			return;
 		// Set first so that Update stops checking before any of the calls below fire.
 		isFinish = true;
 		scr_Mission_manager.End_Mission (isWin, won_Money);

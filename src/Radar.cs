@@ -146,6 +146,10 @@ public class Radar : MonoBehaviour
 
 		radarCam.orthographicSize = renderSize;
 
+		//запускаем таймер
+		if (Cops)
+			temptime += Time.deltaTime;
+
 		//привязываем стрелки звезд каждую к своей цели
 		for (int i = 0; i < enemyTargets.Count; i++) 
 		{
@@ -190,15 +194,16 @@ public class Radar : MonoBehaviour
 			borders [i].transform.localScale = new Vector3 (arrowsScale, arrowsScale, arrowsScale);
 
 			//если игрок внутри
-			if (enemyTargets[i].GetComponent<RadarTarget>().enabled) 
+			// A target without a RadarTarget is always shown, as a plain target.
+			if (!temp_RadarTarget || temp_RadarTarget.enabled) 
 			{
 				//если полиция, то она красно-синяя, так надо
-				if (enemyTargets[i].GetComponent<RadarTarget>().Cops) 
+				if (temp_RadarTarget && temp_RadarTarget.Cops) 
 				{
 					PoliceFollowing (target[i], borders[i]);
 				}
 				//не полиция и не игрок (чтобы не конфликтовал) по идее, перегруз, но зато работает
-				if (!enemyTargets[i].GetComponent<RadarTarget>().Cops && !enemyTargets[i].GetComponent<RadarTarget>().MainTarget) 
+				if (!temp_RadarTarget || !temp_RadarTarget.Cops && !temp_RadarTarget.MainTarget) 
 				{
 					// This branch and the one below create a material instance per sprite the
 					// first time .material is read.
@@ -322,7 +327,7 @@ public class Radar : MonoBehaviour
 
 	/// <summary>
 	/// Gives cop arrows a colour that swaps between red and blue every second while Cops is set.
-	/// temptime is one timer shared by all cop arrows, so it advances once per cop each frame.
+	/// temptime is one timer shared by all cop arrows; Update advances it once per frame.
 	/// </summary>
 	void PoliceFollowing(GameObject PoliceTarget, GameObject PoliceBorders)
 	{
@@ -331,8 +336,6 @@ public class Radar : MonoBehaviour
 		//если полицейские в окрестностях, то моргают стрелки
 		if (Cops) 
 		{
-			//запускаем таймер
-			temptime += Time.deltaTime;
 			if (temptime > 0 && temptime < 1) 
 			{
 				policeColor = Color.red;

@@ -32,8 +32,10 @@ public class Rewards : MonoBehaviour {
         seconds = int.Parse(System.DateTime.Now.Second.ToString());
 
         day = 0;
-        // Counts seconds from the start of the current calendar year, using full months before
-        // this one plus the elapsed days.
+        // Counts seconds from the start of 2000, using full years and months before this one plus
+        // the elapsed days, so a claim late in a year still lies before the new year's times. A
+        // year has 337 days besides February.
+        for (int y = 2000; y < years; y++) { day += 337 + getNumberOfDays(2, y); }
         if (months != 1) { for (int i = 1; i < months; i++) { day += getNumberOfDays(i, years); } }
         day += days - 1;
         CurrentTime = (((day * 24 + hours - 1) * 60 + minutes - 1) * 60 + seconds);    

@@ -142,6 +142,8 @@ public class HudTests : GameTest
 		Assert.False(reward.gameObject.activeSelf);
 		Assert.False(reward.transform.GetChild(0).GetComponent<RadarTarget>().enabled);
 		int taken = PlayerPrefs.GetInt("RewardTime");
+		// The time counts on from 2000, so a claim late in December lies before the new year's times.
+		Assert.InRange((int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds - 3660 - taken, 0, 5);
 
 		Load("testlevel");
 		Assert.Null(Find<Rewards>());

@@ -139,6 +139,11 @@ public class WorldTests : GameTest
 		Assert.Equal(2, radar.enemyTargets.Count);
 		Assert.Equal(2, radar.borders.Count);
 		Assert.True(arrow == null);
+
+		// A target without a RadarTarget keeps a plain arrow.
+		Object.Destroy(Find<AI_police>().GetComponent<RadarTarget>());
+		Host.RunFrames(2);
+		Assert.Equal(1f, radar.borders[1].GetComponent<SpriteRenderer>().material.color.a);
 		Assert.Empty(Host.errors);
 	}
 
