@@ -149,7 +149,7 @@ public class AdsMyGames : MonoBehaviour
     public void ButtonAds() {
         if (urlGames != string.Empty)
         {
-            Unity.Lang.Utils.isC4NOP("market://details?id=" + urlGames);
+            Application.OpenURL("market://details?id=" + urlGames);
             PlayerPrefs.SetInt("numberAds", numberAdsServer);
             StartCoroutine(SendLinkClick());
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Unity.Lang;
 using SmartLocalization;
 
 /// <summary>
@@ -148,7 +147,7 @@ public class UI_Menu : MonoBehaviour {
                 // Re-enters with id 2 to restore the main menu panels, then this call plays the
                 // click sound again.
                 Button_Click(2);
-                Utils.isC4NOP("market://search?q=pub:EltaZa");
+                Application.OpenURL("market://search?q=pub:EltaZa");
                 break;
             case 5:
                 Panel_Reset   .SetActive(true);
