@@ -24,12 +24,12 @@ public class Rewards : MonoBehaviour {
     void UpdateTime() {
         // Example: 1 day gives 86400 seconds.
         Duration = ((DurationTime.Days * 24 + DurationTime.Hours) * 60 + DurationTime.Minutes) * 60 + DurationTime.Seconds;
-        years = int.Parse(System.DateTime.Now.Year.ToString());
-        months = int.Parse(System.DateTime.Now.Month.ToString());
-        days = int.Parse(System.DateTime.Now.Day.ToString());
-        hours = int.Parse(System.DateTime.Now.Hour.ToString());
-        minutes = int.Parse(System.DateTime.Now.Minute.ToString());
-        seconds = int.Parse(System.DateTime.Now.Second.ToString());
+        years = System.DateTime.Now.Year;
+        months = System.DateTime.Now.Month;
+        days = System.DateTime.Now.Day;
+        hours = System.DateTime.Now.Hour;
+        minutes = System.DateTime.Now.Minute;
+        seconds = System.DateTime.Now.Second;
 
         day = 0;
         // Counts seconds from the start of 2000, using full years and months before this one plus
@@ -42,11 +42,11 @@ public class Rewards : MonoBehaviour {
     }
 
     public static int getNumberOfDays(int m, int y) {
-        // l1 is 1 in leap years and 0 otherwise. For example, 2024 and 2000 give 1, while 1900 and
+        // leap is 1 in leap years and 0 otherwise. For example, 2024 and 2000 give 1, while 1900 and
         // 2023 give 0.
-        int l1 = (((1 - (((y % 4) + 2) % ((y % 4) + 1))) * (((y % 100) + 2) % ((y % 100) + 1))) + (1 - (((y % 400) + 2) % ((y % 400) + 1))));
-        // Example: February gives 29 when l1 is 1 and 28 when it is 0, and January gives 31.
-        return (28 + (((m + (m / 8)) % 2) + ((2 % m) + ((1 + l1) / m)) + (1 / m) - (l1 / m)));
+        int leap = (((1 - (((y % 4) + 2) % ((y % 4) + 1))) * (((y % 100) + 2) % ((y % 100) + 1))) + (1 - (((y % 400) + 2) % ((y % 400) + 1))));
+        // Example: February gives 29 when leap is 1 and 28 when it is 0, and January gives 31.
+        return (28 + (((m + (m / 8)) % 2) + ((2 % m) + ((1 + leap) / m)) + (1 / m) - (leap / m)));
     }
 
     void CheckReward() {
