@@ -226,9 +226,9 @@ public class Mission_1 : MonoBehaviour {
 		scr_Mission_manager = t_Mission_manager;
 	}
 
-	void Take_GTA_Controller(GTA_Controller temp)
+	void Take_GTA_Controller(GTA_Controller t_GTA_Controller)
 	{
-		scr_GTA_Controller = temp;
+		scr_GTA_Controller = t_GTA_Controller;
 	}
 
 	public void Finish_mission(bool isWin)
@@ -248,7 +248,7 @@ public class Mission_1 : MonoBehaviour {
 		if (!isWin) {
 			// Moves the step well below zero so later step logic cannot match.
 			step_Mission = -50;
-			StartCoroutine (Fail_Misssion ());
+			StartCoroutine (Fail_Mission ());
 		}
 		else
 			messager.SendMessage_text (true, this, won_Money, false);
@@ -265,7 +265,7 @@ public class Mission_1 : MonoBehaviour {
 		Destroy (gameObject);
 	}
 
-	IEnumerator Fail_Misssion()
+	IEnumerator Fail_Mission()
 	{
 		yield return new WaitForSeconds (2);
 		scr_UI_element.Wasted_Panel.GetComponent<Wasted> ().isMissionFail = true;

@@ -191,7 +191,7 @@ public class Mission_2 : MonoBehaviour
 			witness.SetActive(false);
 			witness_2.SetActive(true);
 			car_witness.SetActive(true);
-			StartCoroutine(Disable_winness_2());
+			StartCoroutine(Disable_witness_2());
 		}
 		if (step_Mission == 6)
 		{
@@ -214,7 +214,7 @@ public class Mission_2 : MonoBehaviour
 		}
 		if (!isWin)
 		{
-			StartCoroutine(Fail_Misssion());
+			StartCoroutine(Fail_Mission());
 			// Started by name; the object stays eight seconds so the fail panel coroutine can run.
 			StartCoroutine("Destroy_mission");
 		}
@@ -222,7 +222,7 @@ public class Mission_2 : MonoBehaviour
 		{
 			messager.SendMessage_text(isFinish: true, this, won_Money, isTalk: false);
 			// A win destroys the mission at once; no coroutines on it keep running.
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -250,7 +250,7 @@ public class Mission_2 : MonoBehaviour
 	private IEnumerator Destroy_mission()
 	{
 		yield return new WaitForSeconds(8f);
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	private IEnumerator Next_step(int _id)
@@ -265,7 +265,7 @@ public class Mission_2 : MonoBehaviour
 		}
 	}
 
-	private IEnumerator Fail_Misssion()
+	private IEnumerator Fail_Mission()
 	{
 		yield return new WaitForSeconds(2f);
 		scr_UI_element.Wasted_Panel.GetComponent<Wasted>().isMissionFail = true;
@@ -327,9 +327,9 @@ public class Mission_2 : MonoBehaviour
 		scr_Mission_manager = t_Mission_manager;
 	}
 
-	private void Take_GTA_Controller(GTA_Controller temp)
+	private void Take_GTA_Controller(GTA_Controller t_GTA_Controller)
 	{
-		scr_GTA_Controller = temp;
+		scr_GTA_Controller = t_GTA_Controller;
 	}
 
 	private IEnumerator witness_enable()
@@ -338,7 +338,7 @@ public class Mission_2 : MonoBehaviour
 		witness.GetComponent<Bandit>().action = Bandit.Action_States.Run_Away;
 	}
 
-	private IEnumerator Disable_winness_2()
+	private IEnumerator Disable_witness_2()
 	{
 		yield return new WaitForSeconds(2f);
 		witness_2.SetActive(false);

@@ -86,43 +86,43 @@ public class Mission_Cameras {
 		scr_GTA_Controller.c.enabled = isEnable;
 	}
 
-	public void Lerp_Cameras(int id_cmeras)
+	public void Lerp_Cameras(int id_camera)
 	{
 		if (!camera)
 			camera = Camera.main.transform;
 
-		if (cameras [id_cmeras].isCanLerp) 
+		if (cameras [id_camera].isCanLerp) 
 		{
-			if (!cameras [id_cmeras].is_Come_Back) 
+			if (!cameras [id_camera].is_Come_Back) 
 			{
 				//Getting To Point
-				camera.transform.position = Vector3.Lerp (camera.transform.position, cameras [id_cmeras].transforms [cameras [id_cmeras].cur_camera].position, Time.deltaTime * cameras [id_cmeras].speed_camera);
+				camera.transform.position = Vector3.Lerp (camera.transform.position, cameras [id_camera].transforms [cameras [id_camera].cur_camera].position, Time.deltaTime * cameras [id_camera].speed_camera);
 
-				if (cameras [id_cmeras].target)
-					camera.transform.LookAt (cameras [id_cmeras].target.position);
+				if (cameras [id_camera].target)
+					camera.transform.LookAt (cameras [id_camera].target.position);
 				else
-					camera.transform.rotation = Quaternion.Lerp (camera.transform.rotation, cameras [id_cmeras].transforms [cameras [id_cmeras].cur_camera].rotation, Time.deltaTime * cameras [id_cmeras].speed_camera);
+					camera.transform.rotation = Quaternion.Lerp (camera.transform.rotation, cameras [id_camera].transforms [cameras [id_camera].cur_camera].rotation, Time.deltaTime * cameras [id_camera].speed_camera);
 
-				if ((Vector3.Distance (camera.transform.position, cameras [id_cmeras].transforms [cameras [id_cmeras].cur_camera].position) < cameras [id_cmeras].close_dist)) {
+				if ((Vector3.Distance (camera.transform.position, cameras [id_camera].transforms [cameras [id_camera].cur_camera].position) < cameras [id_camera].close_dist)) {
 					// After the last shot, a fade ends the sequence where it is; otherwise the
 					// camera flies back to its start.
-					if ((cameras [id_cmeras].transforms.Length - 1) > cameras [id_cmeras].cur_camera)
-						cameras [id_cmeras].cur_camera++;
-					else if (cameras [id_cmeras].isBlack_in_Finish) 
+					if ((cameras [id_camera].transforms.Length - 1) > cameras [id_camera].cur_camera)
+						cameras [id_camera].cur_camera++;
+					else if (cameras [id_camera].isBlack_in_Finish) 
 					{
 						scr_UI_element.anim_image_warp.Play ("Locate_Disable");
-						cameras [id_cmeras].isCanLerp = false;
+						cameras [id_camera].isCanLerp = false;
 						scr_GTA_Controller.isCanInput = true;
 						scr_GTA_Controller.GetComponent<Rigidbody> ().isKinematic = false;
 						scr_GTA_Controller.c.enabled = true;
 						scr_UI_element.button_control_player.transform.parent.gameObject.SetActive (true);
 
-						if (cameras [id_cmeras].player_pos_after) {
-							scr_GTA_Controller.transform.position = cameras [id_cmeras].player_pos_after.position;
-							scr_GTA_Controller.transform.rotation = cameras [id_cmeras].player_pos_after.rotation;
+						if (cameras [id_camera].player_pos_after) {
+							scr_GTA_Controller.transform.position = cameras [id_camera].player_pos_after.position;
+							scr_GTA_Controller.transform.rotation = cameras [id_camera].player_pos_after.rotation;
 						}
 					} else
-						cameras [id_cmeras].is_Come_Back = true;
+						cameras [id_camera].is_Come_Back = true;
 				}
 			} 
 			else 
@@ -133,15 +133,15 @@ public class Mission_Cameras {
 
 				// The return is treated as done within 0.03 units, and then control is given back.
 				if (Vector3.Distance (camera.transform.position, camPos_start) < 0.03f) {
-					cameras [id_cmeras].isCanLerp = false;
+					cameras [id_camera].isCanLerp = false;
 					scr_GTA_Controller.isCanInput = true;
 					scr_GTA_Controller.GetComponent<Rigidbody> ().isKinematic = false;
 					scr_GTA_Controller.c.enabled = true;
 					scr_UI_element.button_control_player.transform.parent.gameObject.SetActive (true);
 
-					if (cameras [id_cmeras].player_pos_after) {
-						scr_GTA_Controller.transform.position = cameras [id_cmeras].player_pos_after.position;
-						scr_GTA_Controller.transform.rotation = cameras [id_cmeras].player_pos_after.rotation;
+					if (cameras [id_camera].player_pos_after) {
+						scr_GTA_Controller.transform.position = cameras [id_camera].player_pos_after.position;
+						scr_GTA_Controller.transform.rotation = cameras [id_camera].player_pos_after.rotation;
 					}
 				}
 			}
