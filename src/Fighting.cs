@@ -553,25 +553,25 @@ public class Fighting : MonoBehaviour
 	{
 		if (Human_Type == Human_Types.Player) 
 		{
-			Collider[] column = Physics.OverlapSphere (transform.position, detect_distance);
-			for (int i = 0; i < column.Length; i++) 
+			Collider[] colliders = Physics.OverlapSphere (transform.position, detect_distance);
+			for (int i = 0; i < colliders.Length; i++) 
 			{
 				//pedestrian
-				if (column [i].GetComponent<PedestrianController> ()) 
+				if (colliders [i].GetComponent<PedestrianController> ()) 
 				{
-					target = column [i].gameObject;
+					target = colliders [i].gameObject;
 				}
 
 				//bandit
-				if (column [i].GetComponent<Bandit> () && column [i].tag == "AI_enemy") 
+				if (colliders [i].GetComponent<Bandit> () && colliders [i].tag == "AI_enemy") 
 				{
-					target = column [i].gameObject;
+					target = colliders [i].gameObject;
 				}
 
 				//cop
-				if (column [i].GetComponent<AI_police> () && column [i].tag == "AI_enemy") 
+				if (colliders [i].GetComponent<AI_police> () && colliders [i].tag == "AI_enemy") 
 				{
-					target = column [i].gameObject;
+					target = colliders [i].gameObject;
 				}
 			}
 		}

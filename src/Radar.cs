@@ -164,7 +164,7 @@ public class Radar : MonoBehaviour
 			target[i].transform.position = new Vector3 (enemyTargets [i].transform.position.x,1,enemyTargets [i].transform.position.z);
 
 			//блокируем эти координаты
-			Quaternion tempEulerAngles;
+			Quaternion arrowRotation;
 			if (temp_RadarTarget && mainTarget) 
 			{
 				//Polices custom arrow aiming around self
@@ -172,25 +172,25 @@ public class Radar : MonoBehaviour
 				{
 					// Cop arrows and targets without a RadarTarget point their own way, while
 					// other tracked targets use mainTarget's heading.
-					tempEulerAngles = Quaternion.Euler(90,enemyTargets[i].transform.eulerAngles.y+changeArrowAxis,0);
+					arrowRotation = Quaternion.Euler(90,enemyTargets[i].transform.eulerAngles.y+changeArrowAxis,0);
 				} 
 				//Main target arrows aiming around self
 				else 
 				{
-					tempEulerAngles = Quaternion.Euler(90,mainTarget.transform.eulerAngles.y+changeArrowAxis,0);
+					arrowRotation = Quaternion.Euler(90,mainTarget.transform.eulerAngles.y+changeArrowAxis,0);
 				}
 			}
 			else 
 			{
-				tempEulerAngles = Quaternion.Euler(90,enemyTargets[i].transform.eulerAngles.y+changeArrowAxis,0);
+				arrowRotation = Quaternion.Euler(90,enemyTargets[i].transform.eulerAngles.y+changeArrowAxis,0);
 			}
 
 
-			target[i].transform.rotation = tempEulerAngles;
+			target[i].transform.rotation = arrowRotation;
 			target [i].transform.localScale = new Vector3 (arrowsScale, arrowsScale, arrowsScale);
 
 			//привязываем окантовку такой же, с повышением y, чтобы линии не слипались, приоритет прорисовки
-			borders[i].transform.rotation = tempEulerAngles;
+			borders[i].transform.rotation = arrowRotation;
 			borders [i].transform.localScale = new Vector3 (arrowsScale, arrowsScale, arrowsScale);
 
 			//если игрок внутри
@@ -321,7 +321,7 @@ public class Radar : MonoBehaviour
 		pivot = new Vector2(Screen.width * posX-1 + (Screen.height * radarScale + 1) * 0.5f, Screen.height * posY-1 + (Screen.height * radarScale + 1) * 0.5f);
 
 		//создаем стрелки врагов
-		createEnemieArows();
+		createEnemyArrows();
 		createMainArrow();
 	}
 
@@ -381,7 +381,7 @@ public class Radar : MonoBehaviour
 	}
 
 	//создаем стрелки врагов
-	void createEnemieArows()
+	void createEnemyArrows()
 	{
 		target = new List<GameObject>();
 		borders = new List<GameObject>();

@@ -62,7 +62,7 @@ public class UI_Menu : MonoBehaviour {
         // A stored 0 means the key was never set.
         slider_traffic_density_value = PlayerPrefs.GetInt("slider_traffic_density_value");
 
-        if (slider_traffic_density_value == 0) { slider_traffic_density_value = 30; PlayerPrefs.SetInt("slider_traffic_density_value", 30);}
+        if (slider_traffic_density_value == 0) { slider_traffic_density_value = 30; PlayerPrefs.SetInt("slider_traffic_density_value", slider_traffic_density_value);}
         // The range is set before the value so the slider does not clamp it to the default 0..1
         // range.
         slider_traffic_density.minValue = 20; slider_traffic_density.maxValue = 100;       

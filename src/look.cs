@@ -24,11 +24,11 @@ public class look : MonoBehaviour {
 		// This runs in LateUpdate so it adjusts the bones after the Animator has posed them.
 		if (!use){ return;}
 		foreach (BodySegment_test b in bs){
-			Quaternion	t = Quaternion.LookRotation (target.position - b.bone_original.position);
+			Quaternion	lookRotation = Quaternion.LookRotation (target.position - b.bone_original.position);
 
 			// The weight is the Slerp fraction applied each frame. For example, 0.1 closes a tenth
 			// of the remaining angle per frame.
-			b.bone_target.rotation = Quaternion.Slerp (b.bone_target.rotation, t * b.bone_original.rotation, b.weight);
+			b.bone_target.rotation = Quaternion.Slerp (b.bone_target.rotation, lookRotation * b.bone_original.rotation, b.weight);
 		}
     }
 }
