@@ -1,3 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 /// <summary>
 /// Meter state for the noise bar; call Enable before Update or add_Noise, since it resolves the
 /// image and animator.
@@ -5,16 +8,16 @@
 [System.Serializable]
 public class Noise_manager : System.Object
 {
-	[UnityEngine.HideInInspector]
-	public UnityEngine.UI.Image image_noise_line;
+	[HideInInspector]
+	public Image image_noise_line;
 
 	public float noise_lvl = 0f;
 
 	public float old_noise_lvl = 0f;
 
-	private UnityEngine.Animator anim;
+	private Animator anim;
 
-	[UnityEngine.HideInInspector]
+	[HideInInspector]
 	public bool isEnable = false;
 
 	public void Update()
@@ -34,7 +37,7 @@ public class Noise_manager : System.Object
 			{
 				// Eases the shown fill toward the real level; the displayed value lags behind
 				// noise_lvl.
-				old_noise_lvl = UnityEngine.Mathf.Lerp(old_noise_lvl, noise_lvl, UnityEngine.Time.deltaTime * 5f);
+				old_noise_lvl = Mathf.Lerp(old_noise_lvl, noise_lvl, Time.deltaTime * 5f);
 				image_noise_line.fillAmount = old_noise_lvl;
 			}
 		}
@@ -52,11 +55,11 @@ public class Noise_manager : System.Object
 		// Looks up the bar and its parent's animator only once, on the first Enable.
 		if (!image_noise_line)
 		{
-			image_noise_line = UnityEngine.Camera.main.GetComponent<UI_element>().image_noise_line;
+			image_noise_line = Camera.main.GetComponent<UI_element>().image_noise_line;
 		}
 		if (!anim)
 		{
-			anim = image_noise_line.transform.parent.GetComponent<UnityEngine.Animator>();
+			anim = image_noise_line.transform.parent.GetComponent<Animator>();
 		}
 		// Every Enable, on or off, resets the level and the bar to zero.
 		image_noise_line.transform.parent.gameObject.SetActive(t_isEnable);
