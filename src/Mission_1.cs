@@ -56,8 +56,7 @@ public class Mission_1 : MonoBehaviour {
 	{
 		if (!isFinish) 
 		{
-			// Any damage to either bandit fails the mission, which suggests their HP starts at
-			// 100.
+			// Bandits start at 100 HP, so any damage to either one fails the mission.
 			if (scr_bandit.HP_enemy < 100)
 				Finish_mission (false);
 			if (scr_bandit_dealer.HP_enemy < 100)
