@@ -24,12 +24,14 @@ public class Rewards : MonoBehaviour {
     void UpdateTime() {
         // Example: 1 day gives 86400 seconds.
         Duration = ((DurationTime.Days * 24 + DurationTime.Hours) * 60 + DurationTime.Minutes) * 60 + DurationTime.Seconds;
-        years = System.DateTime.Now.Year;
-        months = System.DateTime.Now.Month;
-        days = System.DateTime.Now.Day;
-        hours = System.DateTime.Now.Hour;
-        minutes = System.DateTime.Now.Minute;
-        seconds = System.DateTime.Now.Second;
+        // One reading of the clock, so the parts cannot straddle a change of second, day or year.
+        System.DateTime now = System.DateTime.Now;
+        years = now.Year;
+        months = now.Month;
+        days = now.Day;
+        hours = now.Hour;
+        minutes = now.Minute;
+        seconds = now.Second;
 
         day = 0;
         // Counts seconds from the start of 2000, using full years and months before this one plus
